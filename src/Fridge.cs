@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Fridge : Building
+{
+    public override void BuildingActions()
+    {
+        // First do soda
+        int i = 5;
+
+        GameController gameController = FindObjectOfType<GameController>();
+
+        List<Vector2> validTiles = new List<Vector2>();
+
+        // Scans rows 0–5 of column x = 5, the value of i.
+        for (int j = 0; j < 6; j++)
+        {
+            Vector2 p = new Vector2(i, j);
+            Tile t = gameController.map.GetTile(p);
+            if (t.IsCompletelyEmpty())
+            {
+                validTiles.Add(p);
+            }
+        }
+
+        // Picks uniformly among the empty tiles. At least one must be empty, otherwise the index
+        // is out of range.
+        Vector2 position = validTiles[Random.Range(0, validTiles.Count)];
+        gameController.SpawnWorldObject("soda", position);
+    }
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SnackBar : Building
+{
+    /// <summary>
+    /// Spawns chips on a random completely empty tile in column 0, rows 0 to 5. The exclusive upper
+    /// bound never picks the last free tile, and with no free tile the index lookup throws.
+    /// </summary>
+    public override void BuildingActions()
+    {
+        int x = 0;
+
+        WorldObject myWorldObject = GetComponent<WorldObject>();
+        GameController gameController = FindObjectOfType<GameController>();
+
+        List<Vector2> freeTiles = new List<Vector2>();
+        for (int i = 0; i < 6; i++)
+        {
+            Vector2 tilePosition = new Vector2(x, i);
+            if (gameController.map.GetTile(tilePosition).IsCompletelyEmpty() == true)
+            {
+                freeTiles.Add(tilePosition);
+            }
+        }
+
+        gameController.SpawnWorldObject("chips", freeTiles[Random.Range(0, freeTiles.Count - 1)]);
+    }
+}

@@ -89,6 +89,7 @@ public class DirectionTool : MonoBehaviour
     public static List<Direction> GetAllDirections()
     {
         List<Direction> directions = Utils.GetListFromEnum<Direction>();
+        directions.Remove(Direction.none);
         return directions;
     }
 

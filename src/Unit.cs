@@ -101,12 +101,12 @@ public class Unit : WorldObject
                     var pos = GetPosition();
                     // Border means row or column 0 or 5, matching a 6x6 grid.
                     if (pos.x == 0 || pos.y == 0 || pos.x == 5 || pos.y == 5)
-                        gameController.GainHappiness(stacks, GetPosition(), softcount: false);
+                        gameController.GainHappiness(stacks, GetPosition(), crit: false);
                     break;
                 case PassiveSkill.SkillType.coolShirt:
                     //+1 happiness per turn
                     var s2 = 1;
-                    gameController.GainHappiness(s2, GetPosition(), softcount: false);
+                    gameController.GainHappiness(s2, GetPosition(), crit: false);
                     break;
                 case PassiveSkill.SkillType.coolRunningShoes:
                     break;

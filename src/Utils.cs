@@ -16,7 +16,7 @@ public static class Utils
         float newMin = original - fiftyPercent;
         return UnityEngine.Random.Range(newMin, newMax);
     }
-    public static IEnumerable<T> GetListFromEnum<T>()
+    public static List<T> GetListFromEnum<T>()
     {
         return Enum.GetValues(typeof(T)).Cast<T>().ToList();
     }

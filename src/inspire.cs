@@ -1,7 +1,11 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class Inspire : Skill
 {
+    public override List<Vector2> GetListOfTargets() {
+        return gameController.map.FilterOutUnoccupiedPositions(DirectionTool.GetAdjacentPositions(owner.GetPosition(), false));
+    }
     public override bool OtherConditionsMet() {
         return HasAdjacentUnit();
     }

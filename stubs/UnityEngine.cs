@@ -173,7 +173,7 @@ namespace UnityEngine
             var c = new T { gameObject = this };
             foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
                 if (f.GetValue(c) == null)
-                    f.SetValue(c, f.FieldType == typeof(string) ? "" : f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0)
+                    f.SetValue(c, f.FieldType == typeof(string) ? "" : f.FieldType.IsSZArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0)
                         : f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(f.FieldType) : null);
             components.Add(c);
             WakeUp();
@@ -186,6 +186,8 @@ namespace UnityEngine
                 if (c is T t && c.Alive) return t;
             return default;
         }
+
+        public T[] GetComponents<T>() => components.Where(c => c.Alive).OfType<T>().ToArray();
 
         public T GetComponentInParent<T>()
         {

@@ -75,18 +75,19 @@ public class Map : MonoBehaviour
     public void MovePieceToPosition(WorldObject worldObject, Vector2 pos, bool animated = true)
     {
         // The old tile is cleared before the position changes, since GetPosition still returns the
-        // old spot here.
-        if(worldObject.GetComponent<Building>())
+        // old spot here. A new object stands on no tile yet, so only a slot holding this object is
+        // cleared.
+        if(worldObject.GetComponent<Building>() && GetTile (worldObject.GetPosition()).GetBuilding() == worldObject)
         {
             GetTile (worldObject.GetPosition()).ClearBuilding();
         }
 
-        if(worldObject.GetComponent<Unit>())
+        if(worldObject.GetComponent<Unit>() && GetTile (worldObject.GetPosition()).GetUnit() == worldObject)
         {
             GetTile (worldObject.GetPosition()).ClearUnit();
         }
 
-        if(worldObject.GetComponent<Resource>())
+        if(worldObject.GetComponent<Resource>() && GetTile (worldObject.GetPosition()).GetResource() == worldObject)
         {
             GetTile (worldObject.GetPosition()).ClearResource();
         }

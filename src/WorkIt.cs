@@ -60,6 +60,8 @@ public class WorkIt : Skill
         }
         selectedThing.GetComponent<Building>().LoadPawn(owner.gameObject);
         gameController.PlayInfo("Pawn's gonna work the " + selectedThing.properName);
+        // The pawn leaves the grid tile so other units can step there while it works.
+        owner.GetMyTile().ClearUnit();
         // Finish runs when the 2s jump completes, which ends the pause begun above.
         owner.transform.DOJump(selectedThing.GetComponent<Building>().pawnPosition.position, 1.7f, 1, 2f).SetEase(Ease.InOutSine).OnComplete(Finish);
         owner.transform.DOPunchScale(new Vector3(3, 3, 3), 1.5f, 1, 0.1f);
@@ -69,8 +71,6 @@ public class WorkIt : Skill
     private void Finish()
     {
         owner.GetComponent<Pawn>().working = true;
-        // The pawn leaves the grid tile so other units can step there while it works.
-        owner.GetMyTile().ClearUnit();
         gameController.UnPause();
         if (selectedThing == gameController.theKaraokeMachine)
         {

@@ -467,6 +467,7 @@ public class GameController : MonoBehaviour {
     }
 
     public void CompleteMatch() {
+        starsForThisMission = Utils.GetStarLevelForMission(happiness, mission);
         missionManager.SaveMissionResults();
         missionManager.FlagReturningFromCompletedMission();
         ui.FadeToWhite();
@@ -488,12 +489,12 @@ public class GameController : MonoBehaviour {
         }
         
         // Iterates backwards so that objects removing themselves from the list during Tick do not
-        // shift the items still to be visited.
+        // shift the items still to be visited; a unit that removed itself is not read again.
         for (int i = allWorldObjects.Count - 1; i > -1; i--) {
             if (allWorldObjects[i].GetComponent<Unit>()) {
                 allWorldObjects[i].GetComponent<Unit>().Tick();
             }
-            if (allWorldObjects[i].GetComponent<Resource>()) {
+            else if (allWorldObjects[i].GetComponent<Resource>()) {
                 allWorldObjects[i].GetComponent<Resource>().Tick();
             }
         }

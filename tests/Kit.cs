@@ -21,16 +21,26 @@ static class Kit
     public static GameController Gc => Find<GameController>();
 
     // The match of that mission, after its intro and opening dialogue, on the player's turn.
-    public static GameController Match(int mission = 0, bool dev = true)
+    public static GameController Match(int mission = 0, bool dev = true, params SongType[] playlist)
     {
         Begin(4, dev);
         Data.ClearAllData();
         Data.SaveCurrentMission(mission);
+        if (playlist.Length > 0) Data.SavePlaylist(playlist.Select(t => Find<SongManager>().allGameSongs.First(s => s.songType == t)).ToList());
         Player.Wait(dev ? 3 : 8);
         for (int i = 0; i < 8 && Gc.currentMode != GameMode.playerTurn; i++) Player.Press("GameController", "AdvanceDialogue");
         Player.Wait(0.1f);
         Assert.Equal(GameMode.playerTurn, Gc.currentMode);
         return Gc;
+    }
+
+    // The player clicks a piece, then a tile, and the move plays out.
+    public static void Move(int x, int y, int toX, int toY)
+    {
+        Player.Click(x, y);
+        Player.Wait(Player.Step);
+        Player.Click(toX, toY);
+        Player.Wait(1.2f);
     }
 
     public static Tile At(int x, int y) => Gc.map.GetTile(new Vector2(x, y));

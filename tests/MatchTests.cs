@@ -180,4 +180,278 @@ public class MatchTests
         Assert.Equal(1.12f, gc.soundManager.theMusic.pitch);
         NoErrors();
     }
+
+    [Fact]
+    public void PickupsPaySodaChipsWithDipAndShirtPizzaSlicesShirleyTempleAndItems()
+    {
+        var gc = Match();
+        Clear();
+        Unit king = Put("King", 0, 0);
+        Unit bee = Put("Bee", 0, 5);
+        Drop("soda", 1, 0);
+        Drop("chips", 2, 0);
+        gc.SpawnItem(ItemType.dip, new Vector2(3, 0));
+        Drop("chips", 4, 0);
+        gc.SpawnItem(ItemType.shirt, new Vector2(5, 0));
+        Player.Wait(0.1f);
+        king.skills[0].FillCooldown();
+        int h = gc.happiness;
+        Move(0, 0, 1, 0);
+        Assert.Equal(h += 2 + 1, gc.happiness);
+        Assert.Equal(5 - 2 - 1, king.skills[0].cooldown);
+        Assert.False(At(1, 0).HasResource());
+        Move(1, 0, 2, 0);
+        Assert.Equal(h += 3 + 1, gc.happiness);
+        Move(2, 0, 3, 0);
+        Assert.Equal(h += 1, gc.happiness);
+        Assert.True(king.HasPassive(PassiveSkill.SkillType.looksCoolEatingChips));
+        Assert.True(king.myItemDisplay.dip.gameObject.activeSelf);
+        Assert.Equal("Looks Cool Eating Chips", gc.ui.passiveSkillCard.GetComponent<PassiveAbilityCard>().ability1Name.text);
+        Move(3, 0, 4, 0);
+        Assert.Equal(h += 3 + 2 + 1, gc.happiness);
+        Move(4, 0, 5, 0);
+        Assert.Equal("Swapping a Cool Shirt for a Looks Cool Eating Chips.", Message);
+        Assert.True(king.HasPassive(PassiveSkill.SkillType.coolShirt));
+        Assert.False(king.HasPassive(PassiveSkill.SkillType.looksCoolEatingChips));
+        Assert.True(king.myItemDisplay.shirt.gameObject.activeSelf && !king.myItemDisplay.dip.gameObject.activeSelf);
+        Assert.Equal(ItemType.dip, At(5, 0).GetResource().GetComponent<ItemPickup>().itemType);
+        Assert.Equal(h += 1, gc.happiness);
+        Drop("chips", 4, 0);
+        Player.Wait(0.1f);
+        Move(5, 0, 4, 0);
+        Assert.Equal(h += 3 - 1 + 1 + 1, gc.happiness);
+
+        Drop("pizza", 3, 0);
+        Player.Wait(0.1f);
+        Move(4, 0, 3, 0);
+        Assert.Equal("It's pizza time!", Message);
+        Assert.Equal("pizzaSlice", At(1, 0).GetResource().name);
+        Assert.Equal("pizzaSlice", At(3, 2).GetResource().name);
+        Assert.Equal("slice left", At(1, 0).GetResource().mySprite.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(ItemType.dip, At(5, 0).GetResource().GetComponent<ItemPickup>().itemType);
+        Move(3, 0, 2, 0);
+        h = gc.happiness;
+        Move(2, 0, 1, 0);
+        Assert.Equal(h + 7 + 1 + 1, gc.happiness);
+
+        Drop("shirleytemple", 0, 0);
+        Player.Wait(0.1f);
+        h = gc.happiness;
+        Move(1, 0, 0, 0);
+        Assert.Equal("CHAAAAAAAAAAANGE PLACES!", Message);
+        Player.Wait(1);
+        Assert.Same(bee, At(0, 0).GetUnit());
+        Assert.Same(king, At(0, 5).GetUnit());
+        Assert.Equal(new Vector2(0, 5), king.GetPosition());
+        Assert.Equal(h + 6 + 1 + 1, gc.happiness);
+        NoErrors();
+    }
+
+    [Fact]
+    public void PawnOnTheTopRowIsPromotedToAChosenGuestOrAtOnceToAQueenDuringCoolSong()
+    {
+        var gc = Match();
+        Clear();
+        Put("Bee", 5, 3);
+        Unit pawn = Put("pawn", 0, 4);
+        Turns(3);
+        Player.Wait(1);
+        Assert.Same(pawn, At(0, 5).GetUnit());
+        Assert.True(pawn.GetComponent<Pawn>().myUpgradeIndicator.activeSelf);
+        Player.Click(0, 5);
+        var choose = gc.choosePieceScreen;
+        Assert.True(choose.gameObject.activeSelf);
+        Assert.Equal(GameMode.pauseMode, gc.currentMode);
+        var offered = choose.buttons.Select(b => b.myText.text).ToList();
+        Assert.Equal(3, offered.Distinct().Count());
+        Assert.DoesNotContain("Bee", offered);
+        Assert.Equal(offered[0], gc.ui.passiveSkillCard.GetComponent<PassiveAbilityCard>().unitName.text);
+        Player.Press("ChoosePiece", "PushButton", "1");
+        Assert.Equal(offered[1], gc.ui.passiveSkillCard.GetComponent<PassiveAbilityCard>().unitName.text);
+        Player.Press("ChoosePiece", "OKButton");
+        Player.Wait(0.1f);
+        Assert.False(choose.gameObject.activeSelf);
+        Assert.False(pawn);
+        Assert.Equal(offered[1], At(0, 5).GetUnit().GetComponent<Unit>().properName);
+        Assert.Equal(GameMode.playerTurn, gc.currentMode);
+
+        gc = Match(0, true, SongType.CoolSong, SongType.CoolSong, SongType.CoolSong);
+        Clear();
+        pawn = Put("pawn", 0, 4);
+        Turns(3);
+        Player.Wait(0.5f);
+        Assert.False(pawn);
+        Assert.Equal("queen", At(0, 5).GetUnit().name);
+        NoErrors();
+    }
+
+    [Fact]
+    public void QueenCountsDownItsTurnsAndLeaves()
+    {
+        var gc = Match();
+        Clear();
+        Unit queen = Put("queen", 0, 4);
+        Player.Wait(0.1f);
+        var timer = queen.GetComponent<Queen>().myTimer;
+        Assert.Same(gc.ui.uiElementsContainer, timer.transform.parent);
+        Assert.Equal("3", timer.GetComponent<TimerUI>().myText.text);
+        Turns(1);
+        Assert.Equal("2", timer.GetComponent<TimerUI>().myText.text);
+        Turns(2);
+        Assert.Equal("0", timer.GetComponent<TimerUI>().myText.text);
+        Assert.True(queen);
+        Turns(1);
+        Assert.False(queen);
+        Assert.False(timer);
+        Assert.False(At(0, 4).HasUnit());
+        NoErrors();
+    }
+
+    [Fact]
+    public void StaffedBuildingsWorkThePoweredSongPaysMoreAndTiredPawnsLeave()
+    {
+        var gc = Match();
+        Clear();
+        int Column(int x, string name) => Enumerable.Range(0, 6).Count(y => At(x, y).GetResource()?.name == name);
+        foreach (WorldObject station in new[] { gc.theSnackBar, gc.theFridge, gc.theKaraokeMachine })
+        {
+            Put("pawn", 2, 0);
+            Player.Wait(0.1f);
+            Player.Click(2, 0);
+            Player.Wait(Player.Step);
+            Player.Press("SkillSlot1", "ClickButton");
+            Player.Click((int)station.GetPosition().x, (int)station.GetPosition().y);
+            Player.Wait(2.2f);
+        }
+        Assert.Equal(3, gc.turnCount);
+        Assert.True(gc.theKaraokeMachine.GetComponent<KaraokeMachine>().poweredUp.activeSelf);
+        Assert.Equal(1, Column(0, "chips"));
+        Assert.Equal(1, Column(5, "soda"));
+        int h = gc.happiness;
+        Turns(1);
+        Assert.Equal(h + 2, gc.happiness);
+        Assert.Equal(2, Column(0, "chips"));
+        Turns(3);
+        Assert.Equal(3, Column(0, "chips"));
+        Assert.Equal(3, Column(5, "soda"));
+        Turns(1);
+        Assert.False(gc.theSnackBar.GetComponent<Building>().active);
+        Assert.Contains(EngineLoop.Objects, g => g.GetComponent<TextEvent>() && g.GetComponent<TextEvent>().text.text == "I'M TIRED! SEE YA!");
+        Assert.True(gc.theFridge.GetComponent<Building>().active);
+        Turns(2);
+        Assert.False(gc.theKaraokeMachine.GetComponent<Building>().active || gc.theFridge.GetComponent<Building>().active);
+        Assert.False(gc.theKaraokeMachine.GetComponent<KaraokeMachine>().poweredUp.activeSelf);
+        Assert.Equal(0, Count("pawn") - gc.allWorldObjects.Count(w => w.name == "pawn" && w.GetPosition().y < 5 && !w.GetComponent<Pawn>().working));
+        h = gc.happiness;
+        Turns(1);
+        Assert.Equal(h + 1, gc.happiness);
+        NoErrors();
+    }
+
+    [Fact]
+    public void LastTurnEndsTheMatchWithStarsSavedAndTheNextMissionUnlocked()
+    {
+        var gc = Match();
+        Turns(59);
+        Assert.False(gc.ui.endMatchStuff.activeSelf);
+        Turns(1);
+        Assert.True(gc.ui.endMatchStuff.activeSelf);
+        int final = Data.GetMissionHigh(0);
+        Assert.True(final > 40);
+        Assert.Equal(final.ToString(), gc.ui.finalScoreText.text);
+        Assert.Equal(gc.ui.endMatchStuff.GetComponent<MatchEndScreen>().quotes[2], gc.ui.endMatchStuff.GetComponent<MatchEndScreen>().text.text);
+        Assert.Equal(3, Data.GetStars());
+        Assert.Equal(3, PlayerPrefs.GetInt(Data.GetMissionStringForLevel(0)));
+        Assert.False(gc.soundManager.theMusic.isPlaying);
+        Player.Wait(3);
+        Assert.All(gc.ui.endMatchStuff.GetComponent<MatchEndScreen>().litStars, s => Assert.True(s.activeSelf));
+
+        Player.Press("GameController", "EndMatchReturnToHub");
+        Player.Wait(0.1f);
+        Assert.Equal(3, EngineLoop.sceneIndex);
+        Assert.True(Data.MissionUnlocked(1));
+        Assert.False(Find<OvermapController>().nodes[1].locked);
+        Assert.Equal("Total Stars: 3", Find<OvermapController>().totalStars.text);
+
+        Begin(4, true, keepPrefs: true);
+        Player.Wait(3);
+        var first = Gc;
+        Player.Press("GameController", "PlayAgain");
+        Player.Wait(0.1f);
+        Assert.Equal(4, EngineLoop.sceneIndex);
+        Assert.NotSame(first, Gc);
+        Assert.Equal(0, Gc.turnCount);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EscapeTogglesOptionsPauseStopsClicksAndDevKeysWorkOnlyInDevMode()
+    {
+        var gc = Match();
+        Player.Key(KeyCode.Escape);
+        Assert.True(gc.OptionsScreen.activeSelf);
+        Player.Key(KeyCode.Escape);
+        Assert.False(gc.OptionsScreen.activeSelf);
+        Clear();
+        Unit horsey = Put("Horsey", 2, 0);
+        Player.Wait(0.1f);
+        Player.Press("GameController", "Pause");
+        Assert.True(gc.pauseBack.activeSelf);
+        Player.Click(2, 0);
+        Assert.Equal(GameMode.pauseMode, gc.currentMode);
+        Assert.Null(gc.currentlySelectedUnit);
+        Player.Press("GameController", "UnPause");
+        Player.Click(2, 0);
+        Assert.Same(horsey, gc.currentlySelectedUnit);
+        Player.Click(2, 0);
+
+        horsey.skills[0].FillCooldown();
+        Player.Key(KeyCode.C);
+        Assert.Equal(0, horsey.skills[0].cooldown);
+        int h = gc.happiness;
+        Player.Key(KeyCode.H);
+        Assert.Equal(h + 35, gc.happiness);
+        Player.Key(KeyCode.Space);
+        Assert.Equal(1, gc.turnCount);
+        Player.Key(KeyCode.W);
+        Assert.True(gc.ui.endMatchStuff.activeSelf);
+        Player.Key(KeyCode.R);
+        Player.Wait(0.1f);
+        Assert.NotSame(gc, Gc);
+
+        Begin(4);
+        Player.Wait(0.1f);
+        foreach (KeyCode key in new[] { KeyCode.C, KeyCode.W, KeyCode.H, KeyCode.R, KeyCode.Space }) Player.Key(key);
+        Assert.Equal((0, 0), (Gc.happiness, Gc.turnCount));
+        Assert.False(Gc.ui.endMatchStuff.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void WithSoundAndMusicSwitchedOffNothingPlays()
+    {
+        Begin(2);
+        Player.Wait(0.1f);
+        Player.Press("TitleScreenController", "OpenOptions");
+        Player.Press("TitleScreenController", "ToggleMusic");
+        Player.Press("TitleScreenController", "ToggleSound");
+        AudioSource.played.Clear();
+        Player.Press("TitleScreenController", "UNLOCKEVERYTHING");
+        Player.Press("TitleScreenController", "Play");
+        Player.Wait(0.5f);
+        Player.Click("Node0");
+        Player.Press("OvermapController", "PlayMission");
+        Player.Wait(9);
+        for (int i = 0; i < 5; i++) Player.Press("GameController", "AdvanceDialogue");
+        Player.Wait(0.1f);
+        var horsey = Find<Horsey>().GetComponent<Unit>();
+        Player.Click((int)horsey.GetPosition().x, (int)horsey.GetPosition().y);
+        Player.Wait(Player.Step);
+        Player.Press("SkillSlot1", "ClickButton");
+        Player.Wait(1);
+        Assert.Equal(1, Gc.turnCount);
+        Assert.False(Gc.soundManager.theMusic.isPlaying);
+        Assert.Empty(AudioSource.played);
+        NoErrors();
+    }
 }

@@ -35,7 +35,6 @@ class Match
         gc.soundManager = sound;
         gc.difficultyManager = Add<DifficultyManager>("DifficultyManager");
         gc.darkness = Sprite("Darkness", null, true, 0);
-        gc.songLengths = new List<int> { 20, 20, 20 };
 
         var map = Add<Map>("Map");
         gc.map = map;
@@ -331,39 +330,29 @@ class Match
             m.resourcesSpawn = true;
             m.spawnRate = 4;
             m.spawnPawnRate = 3;
-            m.startingBuildings = new GameObject[0];
-            m.highlights = new Vector2[0];
         }
-        missions[0].startingUnits = new[] { Piece("Horsey") };
-        missions[0].startingItems = 1;
-        missions[0].startingChips = 2;
-        missions[0].initialTrees = 1;
-        missions[0].openingDialogues = new[]
+        void Setup(Mission m, string[] units, int items, int chips, int trees, params string[] lines)
         {
+            m.startingUnits = units.Select(Piece).ToArray();
+            m.startingItems = items;
+            m.startingChips = chips;
+            m.initialTrees = trees;
+            m.openingDialogues = lines;
+        }
+        Setup(missions[0], new[] { "Horsey" }, 1, 2, 1,
             "Welcome to the party! Keep everyone happy until the last song ends.",
             "Chips and soda make guests happy. Step on them!",
             "This is Horsey. Click Horsey, then click a glowing tile to move.",
-            "Have fun, and watch the clock!",
-        };
-        missions[1].startingUnits = new[] { Piece("pawn"), Piece("King") };
-        missions[1].startingItems = 1;
-        missions[1].startingChips = 1;
-        missions[1].initialTrees = 2;
-        missions[1].spawnPawnRate = 2;
-        missions[1].openingDialogues = new[]
-        {
+            "Have fun, and watch the clock!");
+        Setup(missions[1], new[] { "pawn", "King" }, 1, 1, 2,
             "These are pawns. They climb one row every few turns.",
             "A pawn on the top row can be promoted to a guest!",
-            "Pawns can also work the snack bar, the fridge and the karaoke machine.",
-        };
-        missions[2].startingUnits = new[] { Piece("Rook"), Piece("Bishop") };
-        missions[2].startingItems = 2;
-        missions[2].startingChips = 2;
-        missions[2].initialTrees = 2;
+            "Pawns can also work the snack bar, the fridge and the karaoke machine.");
+        missions[1].spawnPawnRate = 2;
+        Setup(missions[2], new[] { "Rook", "Bishop" }, 2, 2, 2, "The rooftop! The party goes on longer up here.");
         missions[2].missionLengthBonus = 0.25f;
         missions[2].altTile = Art("RooftopTile");
         missions[2].altTile2 = Art("RooftopTileDark");
-        missions[2].openingDialogues = new[] { "The rooftop! The party goes on longer up here." };
     }
 
     UIManager UI(GameController gc, Camera cam)

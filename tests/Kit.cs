@@ -10,7 +10,7 @@ static class Kit
 
     public static void Begin(int scene, bool dev = false, bool keepPrefs = false)
     {
-        if (!keepPrefs) prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Path.GetRandomFileName());
+        if (!keepPrefs) File.Delete(prefs = Path.Combine(Path.GetTempPath(), "game-test-prefs.txt"));
         Player.Begin(scene, 1, prefs, dev);
     }
 

@@ -67,6 +67,20 @@ public class MatchTests
         Assert.Equal(GameMode.playerTurn, gc.currentMode);
         Assert.False(gc.pauseBack.activeSelf || gc.ui.dialogueManager.tapToContinue.activeSelf);
         Assert.DoesNotContain(gc.map.newGrid.Cast<Tile>(), t => t.tutorialHighlight.activeSelf);
+
+        Tile[] Lit() => gc.map.newGrid.Cast<Tile>().Where(t => t.tutorialHighlight.activeSelf).ToArray();
+        Begin(4, true);
+        Data.ClearAllData();
+        Data.SaveCurrentMission(1);
+        Player.Wait(3);
+        gc = Gc;
+        Assert.Equal(new[] { "pawn" }, Lit().Select(t => t.GetUnit().name));
+        Player.Press("GameController", "AdvanceDialogue");
+        Assert.All(Lit(), t => Assert.Equal(5, t.GetPosition().y));
+        Assert.Equal(6, Lit().Length);
+        Player.Press("GameController", "AdvanceDialogue");
+        Assert.Equal(3 + 2, Lit().Length);
+        Assert.All(Lit(), t => Assert.True(t.HasBuilding()));
         NoErrors();
     }
 
@@ -150,7 +164,7 @@ public class MatchTests
         Assert.Equal(7, chips.GetComponent<Resource>().timer);
         Turns(2);
         Assert.Equal(0, Count("pawn"));
-        Assert.Single(gc.allWorldObjects.Where(w => w.GetComponent<Resource>()));
+        Assert.Single(gc.allWorldObjects, w => w.GetComponent<Resource>());
         Turns(1);
         Assert.Equal(0, rook.skills[0].cooldown);
         Assert.Equal(1, Count("pawn"));

@@ -12,7 +12,8 @@ public class RulesTests
     static string NewPrefs()
     {
         EngineLoop.Reset();
-        string path = Path.Combine(Path.GetTempPath(), "prefs-" + Path.GetRandomFileName());
+        string path = Path.Combine(Path.GetTempPath(), "game-test-prefs.txt");
+        File.Delete(path);
         PlayerPrefs.filePath = path;
         return path;
     }

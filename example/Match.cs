@@ -37,6 +37,7 @@ class Match
         gc.darkness = Sprite("Darkness", null, true, 0);
 
         var map = Add<Map>("Map");
+        map.gameObject.AddComponent<DirectionTool>().map = map;
         gc.map = map;
         map.tilePrefab = Tile();
         shadow = Obj("Shadow", prefabs);

@@ -11,16 +11,25 @@ static class Program
         int? seed = null;
         string prefs = null;
         bool dev = false;
-        for (int i = 0; i < args.Length; i++)
+        try
         {
-            switch (args[i])
+            for (int i = 0; i < args.Length; i++)
             {
-                case "--scene": scene = int.Parse(args[++i]); break;
-                case "--seed": seed = int.Parse(args[++i]); break;
-                case "--prefs": prefs = args[++i]; break;
-                case "--dev": dev = true; break;
-                default: Console.WriteLine("Unknown option: " + args[i]); return;
+                switch (args[i])
+                {
+                    case "--scene": scene = int.Parse(args[++i]); break;
+                    case "--seed": seed = int.Parse(args[++i]); break;
+                    case "--prefs": prefs = args[++i]; break;
+                    case "--dev": dev = true; break;
+                    default: throw new FormatException();
+                }
             }
+            if (scene < 0 || scene > 4) throw new FormatException();
+        }
+        catch (Exception)
+        {
+            Console.WriteLine("Options: --scene 0-4, --seed N, --prefs FILE, --dev");
+            return;
         }
         Player.Begin(scene, seed, prefs, dev);
         string line;

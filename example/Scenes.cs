@@ -131,9 +131,9 @@ public static class Scenes
         selector.properName = Text("SongName", selector.transform);
         selector.description = Text("SongDescription", selector.transform);
         selector.lengthandvolume = Text("LengthAndVolume", selector.transform);
-        selector.lockedCost = Text("StarCost", selector.transform);
+        selector.lockedCost = Text("StarCost", selector.lockedImage.transform);
         selector.checkMark = Obj("CheckMark", selector.transform, false);
-        selector.LOCKEDTEXT = Text("LockedText", selector.transform, "LOCKED").gameObject;
+        selector.LOCKEDTEXT = Text("LockedText", selector.lockedImage.transform, "LOCKED").gameObject;
         p.songSelectorPrefab = selector.gameObject;
     }
 }

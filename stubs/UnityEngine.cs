@@ -369,7 +369,7 @@ namespace UnityEngine
         static System.Random generator = new System.Random();
         public static void InitState(int seed) => generator = new System.Random(seed);
         public static int Range(int min, int max) => max <= min ? min : generator.Next(min, max);
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + (float)(generator.Next() / (double)(int.MaxValue - 1)) * (max - min);
     }
 
     // Kept in a file, one "key=value" a line; filePath chooses the file.

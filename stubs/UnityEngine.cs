@@ -49,7 +49,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject g in EngineLoop.objects.ToList())
+            foreach (GameObject g in EngineLoop.objects)
             {
                 if (!g.activeInHierarchy) continue;
                 if (g is T found) return found;

@@ -8,9 +8,16 @@ static class Kit
 {
     public static string prefs;
 
+    // A new, empty prefs file for the test.
+    public static string NewPrefs()
+    {
+        File.Delete(prefs = Path.Combine(Path.GetTempPath(), "game-test-prefs.txt"));
+        return prefs;
+    }
+
     public static void Begin(int scene, bool dev = false, bool keepPrefs = false)
     {
-        if (!keepPrefs) File.Delete(prefs = Path.Combine(Path.GetTempPath(), "game-test-prefs.txt"));
+        if (!keepPrefs) NewPrefs();
         Player.Begin(scene, 1, prefs, dev);
     }
 
@@ -59,6 +66,10 @@ static class Kit
     public static Unit Put(string name, int x, int y) => Gc.SpawnWorldObject(name, new Vector2(x, y)).GetComponent<Unit>();
 
     public static WorldObject Drop(string name, int x, int y) => Gc.SpawnWorldObject(name, new Vector2(x, y)).GetComponent<WorldObject>();
+
+    public static int Count(string name) => Gc.allWorldObjects.Count(w => w.name == name);
+
+    public static string TextEvents => string.Join("|", EngineLoop.Objects.Where(g => g.GetComponent<TextEvent>()).Select(g => g.GetComponent<TextEvent>().text.text));
 
     public static string Message => Gc.ui.tutorialText.text;
 

@@ -7,8 +7,6 @@ using static Kit;
 // sound settings.
 public class MatchTests
 {
-    static int Count(string name) => Gc.allWorldObjects.Count(w => w.name == name);
-
     static void Turns(int n)
     {
         for (int i = 0; i < n; i++)
@@ -350,7 +348,7 @@ public class MatchTests
         Assert.Equal(3, Column(5, "soda"));
         Turns(1);
         Assert.False(gc.theSnackBar.GetComponent<Building>().active);
-        Assert.Contains(EngineLoop.Objects, g => g.GetComponent<TextEvent>() && g.GetComponent<TextEvent>().text.text == "I'M TIRED! SEE YA!");
+        Assert.Contains("I'M TIRED! SEE YA!", TextEvents);
         Assert.True(gc.theFridge.GetComponent<Building>().active);
         Turns(2);
         Assert.False(gc.theKaraokeMachine.GetComponent<Building>().active || gc.theFridge.GetComponent<Building>().active);

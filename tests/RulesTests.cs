@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -12,10 +11,7 @@ public class RulesTests
     static string NewPrefs()
     {
         EngineLoop.Reset();
-        string path = Path.Combine(Path.GetTempPath(), "game-test-prefs.txt");
-        File.Delete(path);
-        PlayerPrefs.filePath = path;
-        return path;
+        return PlayerPrefs.filePath = Kit.NewPrefs();
     }
 
     static T Make<T>() where T : Component, new() => new GameObject(typeof(T).Name).AddComponent<T>();

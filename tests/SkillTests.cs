@@ -26,10 +26,6 @@ public class SkillTests
 
     static int KaraokeX => (int)Gc.theKaraokeMachine.GetPosition().x;
 
-    static int Count(string name) => Gc.allWorldObjects.Count(w => w.name == name);
-
-    static string TextEvents => string.Join("|", EngineLoop.Objects.Where(g => g.GetComponent<TextEvent>()).Select(g => g.GetComponent<TextEvent>().text.text));
-
     [Fact]
     public void BroughtChipsDropsChipsOrSodasOnTheFreeNeighbours()
     {

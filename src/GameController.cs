@@ -395,9 +395,9 @@ public class GameController : MonoBehaviour {
         Clock.GetComponent<ClockRotate>().RotateClock();
         ClockUpdate();
         spawnPawnTimer++;
-        // Uses strict greater-than, so the timer has to exceed pawnRate. Spawning throws if row
+        // Uses strict greater-than, so the timer has to exceed pawnRate. No pawn spawns while row
         // zero has no empty spot.
-        if (spawnPawnTimer > pawnRate) {
+        if (spawnPawnTimer > pawnRate && map.CanSpawnNewUnit()) {
             spawnPawnTimer = 0;
             List<Vector2> pos = map.GetListOfYZeroEmptySpots();
             SpawnWorldObject("pawn", pos[UnityEngine.Random.Range(0, pos.Count)]);

@@ -174,8 +174,11 @@ public class MatchTests
         Turns(2);
         Assert.False(chips);
         Assert.Same(pawn, At((int)pawn.GetPosition().x, 1).GetUnit());
+        for (int x = 1; x <= 4; x++) if (At(x, 0).IsCompletelyEmpty()) Drop("chips", x, 0);
+        Turns(1);
+        Assert.Equal(1, Count("pawn"));
 
-        Turns(12);
+        Turns(11);
         Assert.Same(gc.songManager.currentPlaylist[0], gc.currentSong);
         Turns(1);
         Assert.Same(gc.songManager.currentPlaylist[1], gc.currentSong);

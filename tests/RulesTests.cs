@@ -216,10 +216,8 @@ public class RulesTests
         Assert.Equal(new[] { 15, 20, 30 }, gc.songManager.currentPlaylist.Select(s => s.GetLength()));
         Assert.Equal(new[] { 18, 25, 37 }, gc.songLengths);
         Assert.Equal(80, gc.GetTotalMatchLength());
-        // The board is cleared now and then, or row 0 fills up and the pawn spawn throws.
         for (int turn = 1; turn <= 43; turn++)
         {
-            if (turn % 8 == 0) Kit.Clear();
             Player.Key(KeyCode.Space);
             Assert.Equal(turn < 18 ? SongType.CoolSong : turn < 43 ? SongType.RockinRhubharhb : SongType.AllNightWormBoy, gc.currentSong.songType);
         }

@@ -43,9 +43,9 @@ public class OvermapController : MonoBehaviour
         // nodeContainer.
         lastClickedNode = nodes[data.LoadCurrentMission()];
         NodeClicked(lastClickedNode, true, false);
-        if(data.Check_JUSTCOMPLETEDMISSION())
+        // After the last stage there is no next node to unlock or move to.
+        if(data.Check_JUSTCOMPLETEDMISSION() && lastClickedNode.stageNumber + 1 < nodes.Count)
         {
-            // Throws past the last stage, since nodes has no entry for stageNumber + 1.
             int newMissioNumber = lastClickedNode.stageNumber + 1;
             data.SetMissionUnlocked(newMissioNumber);
             nodes[newMissioNumber].Unlock();

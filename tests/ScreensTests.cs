@@ -158,6 +158,15 @@ public class ScreensTests
         Assert.Equal(overmap.nodes[2].transform.position, overmap.overmapKnight.transform.position);
         Assert.False(Data.Check_JUSTCOMPLETEDMISSION());
 
+        Begin(3, keepPrefs: true);
+        Data.SaveCurrentMission(2);
+        Data.Set_JUSTCOMPLETEDMISSION();
+        Player.Wait(0.1f);
+        overmap = Find<OvermapController>();
+        Assert.False(Data.Check_JUSTCOMPLETEDMISSION());
+        Assert.Equal("Total Stars: 0", overmap.totalStars.text);
+        Assert.Equal("beach", overmap.soundManager.theMusic.clip.name);
+
         Player.Key(KeyCode.Escape);
         Assert.True(overmap.quitScreen.activeSelf);
         Player.Press("OvermapController", "QuitToTitle");

@@ -163,11 +163,12 @@ public class GameController : MonoBehaviour {
     }
     public void SpawnInitialPieces(bool fast = false) {
 
-        // Everything added to this sequence runs later and in order, so the buildings come first
-        // and the song and opening dialogue come last.
+        // The buildings and trees stand first, so no starting spot below is picked under them.
+        // Everything added to this sequence runs later and in order, so the song and opening
+        // dialogue come last.
         Sequence s = DOTween.Sequence();
 
-        s.AppendCallback(SpawnBuildings);
+        SpawnBuildings();
         
         float spawnInterval = .35f;
         if (fast) {

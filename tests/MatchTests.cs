@@ -72,6 +72,7 @@ public class MatchTests
         Data.SaveCurrentMission(1);
         Player.Wait(3);
         gc = Gc;
+        Assert.DoesNotContain(gc.map.newGrid.Cast<Tile>(), t => t.HasBuilding() && (t.HasUnit() || t.HasResource()));
         Assert.Equal(new[] { "pawn" }, Lit().Select(t => t.GetUnit().name));
         Player.Press("GameController", "AdvanceDialogue");
         Assert.All(Lit(), t => Assert.Equal(5, t.GetPosition().y));
@@ -87,6 +88,7 @@ public class MatchTests
     {
         var gc = Match();
         Clear();
+        gc.MoveWorldObjectToPosition(gc.allWorldObjects.First(w => w.name == "tree"), new Vector2(4, 3), false);
         Put("Horsey", 2, 0);
         Drop("chips", 4, 1);
         var knight = new[] { (1, 2), (2, 1), (2, -1), (1, -2), (-1, -2), (-2, -1), (-2, 1), (-1, 2) }.Select(m => new Vector2(2 + m.Item1, m.Item2))

@@ -127,6 +127,7 @@ public class RulesTests
     {
         var gc = Kit.Match();
         Kit.Clear();
+        gc.MoveWorldObjectToPosition(gc.allWorldObjects.First(w => w.name == "tree"), V(4, 3), false);
         int snackY = (int)gc.theSnackBar.GetPosition().y;
         Unit king = Kit.Put("King", 0, 0);
         Player.Wait(0.1f);

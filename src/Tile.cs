@@ -123,6 +123,7 @@ public class Tile : WorldObject
             {
                 gameController.map.ClearSelectionBoxes();
                 gameController.DeselectCurrentUnit();
+                gameController.currentMode = GameMode.playerTurn;
             }
         }
     }

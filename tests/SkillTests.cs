@@ -189,6 +189,9 @@ public class SkillTests
         rook.skills[1].FillCooldown();
         int happiness = gc.happiness;
         Cast(pony);
+        Player.Click(4, 4);
+        Assert.Equal(GameMode.playerTurn, gc.currentMode);
+        Cast(pony);
         Assert.Equal("Choose where to use the Inspire ability!", Message);
         Assert.True(At(2, 1).selectionBoxGraphic_Building.activeSelf);
         Assert.False(At(2, 0).selectionBoxGraphic_Building.activeSelf);

@@ -28,7 +28,6 @@ public class SpawnShirleyTemple : Skill
 
 	public void SayStuff()
 	{
-		gameController.ui.PlayMessage("Nowhere to drop the delicious Shirley Temple!");
 		gameController.ui.PlayTextEvent("SHIRLEYED", owner.GetPosition());
 	}
 

@@ -312,6 +312,7 @@ public class SkillTests
         Assert.True(At(4, 0).selectionBoxGraphic_Building.activeSelf);
         Player.Click(4, 0);
         Player.Wait(0.1f);
+        Assert.NotEqual("Nowhere to drop the delicious Shirley Temple!", Message);
         Assert.Equal("shirleytemple", At(4, 0).GetResource().name);
         Assert.Equal(3, bee.skills[0].cooldown);
         Assert.Contains("SHIRLEYED", TextEvents);

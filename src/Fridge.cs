@@ -23,8 +23,8 @@ public class Fridge : Building
             }
         }
 
-        // Picks uniformly among the empty tiles. At least one must be empty, otherwise the index
-        // is out of range.
+        // Picks uniformly among the empty tiles; with none empty, no soda is spawned.
+        if (validTiles.Count == 0) { return; }
         Vector2 position = validTiles[Random.Range(0, validTiles.Count)];
         gameController.SpawnWorldObject("soda", position);
     }

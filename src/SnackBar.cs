@@ -5,7 +5,7 @@ public class SnackBar : Building
 {
     /// <summary>
     /// Spawns chips on a random completely empty tile in column 0, rows 0 to 5. The exclusive upper
-    /// bound never picks the last free tile, and with no free tile the index lookup throws.
+    /// bound never picks the last free tile, and with no free tile nothing is spawned.
     /// </summary>
     public override void BuildingActions()
     {
@@ -24,6 +24,7 @@ public class SnackBar : Building
             }
         }
 
+        if (freeTiles.Count == 0) { return; }
         gameController.SpawnWorldObject("chips", freeTiles[Random.Range(0, freeTiles.Count - 1)]);
     }
 }

@@ -330,7 +330,7 @@ public class MatchTests
         var gc = Match();
         Clear();
         int Column(int x, string name) => Enumerable.Range(0, 6).Count(y => At(x, y).GetResource()?.name == name);
-        foreach (WorldObject station in new[] { gc.theSnackBar, gc.theFridge, gc.theKaraokeMachine })
+        void Staff(WorldObject station)
         {
             Put("pawn", 2, 0);
             Player.Wait(0.1f);
@@ -340,6 +340,7 @@ public class MatchTests
             Player.Click((int)station.GetPosition().x, (int)station.GetPosition().y);
             Player.Wait(2.2f);
         }
+        foreach (WorldObject station in new[] { gc.theSnackBar, gc.theFridge, gc.theKaraokeMachine }) Staff(station);
         Assert.Equal(3, gc.turnCount);
         Assert.True(gc.theKaraokeMachine.GetComponent<KaraokeMachine>().poweredUp.activeSelf);
         Assert.Equal(1, Column(0, "chips"));
@@ -362,6 +363,13 @@ public class MatchTests
         h = gc.happiness;
         Turns(1);
         Assert.Equal(h + 1, gc.happiness);
+
+        foreach (int x in new[] { 0, 5 })
+            for (int y = 0; y < 6; y++) if (At(x, y).IsCompletelyEmpty()) Drop("soda", x, y);
+        Staff(gc.theSnackBar);
+        Staff(gc.theFridge);
+        Turns(2);
+        Assert.Equal(GameMode.playerTurn, gc.currentMode);
         NoErrors();
     }
 

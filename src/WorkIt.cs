@@ -59,6 +59,8 @@ public class WorkIt : Skill
             gameController.PowerUpCurrentSong();
         }
         selectedThing.GetComponent<Building>().LoadPawn(owner.gameObject);
+        // Working from here on, so the pawn no longer climbs while it jumps to the station.
+        owner.GetComponent<Pawn>().working = true;
         gameController.PlayInfo("Pawn's gonna work the " + selectedThing.properName);
         // The pawn leaves the grid tile so other units can step there while it works.
         owner.GetMyTile().ClearUnit();
@@ -67,10 +69,11 @@ public class WorkIt : Skill
         owner.transform.DOPunchScale(new Vector3(3, 3, 3), 1.5f, 1, 0.1f);
         owner.transform.DOPunchRotation(new Vector3(0, 0, 400), 1.5f, 2, 0.2f).SetEase(Ease.InOutQuint);
         gameController.DeselectCurrentUnit();
+        // The pawn has left the board, so its card goes too and can't send it to a second station.
+        gameController.ui.ClearSkillCards();
     }
     private void Finish()
     {
-        owner.GetComponent<Pawn>().working = true;
         gameController.UnPause();
         if (selectedThing == gameController.theKaraokeMachine)
         {

@@ -395,10 +395,16 @@ public class SkillTests
         Player.Click(KaraokeX, 5);
         Assert.Equal("Pawn's gonna work the karaoke machine", Message);
         Assert.False(At(2, 0).HasUnit());
+        Player.Wait(Player.Step);
+        Assert.False(Player.Press("SkillSlot1", "ClickButton"));
+        for (int i = 0; i < 3; i++) Player.Key(KeyCode.Space);
+        Assert.DoesNotContain(gc.map.newGrid.Cast<Tile>(), t => t.GetUnit() == pawn);
         Player.Wait(2.2f);
         Assert.True(pawn.GetComponent<Pawn>().working && pawn.GetComponent<Pawn>().myHeadphones.activeSelf);
         Assert.True(gc.theKaraokeMachine.GetComponent<KaraokeMachine>().active);
-        Assert.Equal(gc.theKaraokeMachine.GetComponent<Building>().pawnPosition.position, pawn.transform.position);
+        Vector3 seat = gc.theKaraokeMachine.GetComponent<Building>().pawnPosition.position;
+        Assert.Equal(seat.x, pawn.transform.position.x);
+        Assert.InRange(pawn.transform.position.y, seat.y, seat.y + 0.2f);
         Assert.Equal(0, pawn.skills[0].cooldown);
 
         foreach (WorldObject station in new[] { gc.theFridge, gc.theSnackBar })

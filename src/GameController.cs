@@ -158,7 +158,7 @@ public class GameController : MonoBehaviour {
     }
 
     public void UnPause() {
-        currentMode = GameMode.playerTurn;
+        currentMode = turnCount < GetTotalMatchLength() ? GameMode.playerTurn : GameMode.pauseMode;
         pauseBack.SetActive(false);
     }
     public void SpawnInitialPieces(bool fast = false) {
@@ -391,8 +391,8 @@ public class GameController : MonoBehaviour {
         UpdateBackground();
         TickEverything();
         // The mode is set to playerTurn after the world has ticked, so the player cannot act while
-        // objects are still updating.
-        currentMode = GameMode.playerTurn;
+        // objects are still updating. A completed match stays paused and takes no more turns.
+        currentMode = turnCount < GetTotalMatchLength() ? GameMode.playerTurn : GameMode.pauseMode;
         Clock.GetComponent<ClockRotate>().RotateClock();
         ClockUpdate();
         spawnPawnTimer++;

@@ -381,6 +381,11 @@ public class MatchTests
         Assert.False(gc.ui.endMatchStuff.activeSelf);
         Turns(1);
         Assert.True(gc.ui.endMatchStuff.activeSelf);
+        Unit horsey = Find<Horsey>().GetComponent<Unit>();
+        Vector2 from = horsey.GetPosition(), to = horsey.GetMovementPositions()[0];
+        Player.Press("GameController", "UnPause");
+        Move((int)from.x, (int)from.y, (int)to.x, (int)to.y);
+        Assert.Equal((60, from), (gc.turnCount, horsey.GetPosition()));
         int final = Data.GetMissionHigh(0);
         Assert.True(final > 40);
         Assert.Equal(final.ToString(), gc.ui.finalScoreText.text);

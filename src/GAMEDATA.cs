@@ -19,10 +19,9 @@ public class GAMEDATA : MonoBehaviour
     public static GAMEDATA stats;
 
     void Awake() {
-        // When an instance already exists, Destroy is passed the existing stats rather than this
-        // one, and stats is left pointing at the old reference.
+        // When an instance already exists, this new one is destroyed and stats keeps the first.
         if (stats != null) {  // if the first one is false..
-            Destroy(stats); // destroy what we have to avoid having too many copies after going back to the main menu
+            Destroy(this); // destroy what we have to avoid having too many copies after going back to the main menu
         } else {
             stats = this;  // a variable that means you're the first one and you're good. The others will see that and self-destruct'
         }

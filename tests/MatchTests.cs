@@ -406,10 +406,12 @@ public class MatchTests
         Begin(4, true, keepPrefs: true);
         Player.Wait(3);
         var first = Gc;
+        GAMEDATA stats = GAMEDATA.stats;
         Player.Press("GameController", "PlayAgain");
         Player.Wait(0.1f);
         Assert.Equal(4, EngineLoop.sceneIndex);
         Assert.NotSame(first, Gc);
+        Assert.True(GAMEDATA.stats && GAMEDATA.stats == stats);
         Assert.Equal(0, Gc.turnCount);
         NoErrors();
     }

@@ -34,6 +34,7 @@ public class UnitFactory : MonoBehaviour
     public GameObject FinishCreating(GameObject prefab)
     {
         GameObject newUnit = Instantiate(prefab);
+        newUnit.name = prefab.name;
         newUnit.GetComponent<WorldObject>().gameController = gameController;
         AddToCollection(newUnit.GetComponent<WorldObject>());
         return newUnit;
@@ -82,8 +83,8 @@ public class UnitFactory : MonoBehaviour
         return chessPiecePrefabs[0];
     }
     /// <summary>
-    /// A guest counts as used when any world object has the same name, so spawned instances must
-    /// carry the prefab's name for this to match.
+    /// A guest counts as used when any world object has the same name; FinishCreating gives each
+    /// instance its prefab's name for this to match.
     /// </summary>
     public GameObject getUnusedRandomChessPiece()
     {

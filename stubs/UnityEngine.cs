@@ -60,12 +60,13 @@ namespace UnityEngine
         }
 
         // Clones the whole hierarchy; every reference into it is pointed at the copy, and arrays
-        // and lists are copied.
+        // and lists are copied. As in the engine, the copy's name ends in "(Clone)".
         static T Clone<T>(T original, Transform parent, Vector3? position, Quaternion? rotation) where T : Object
         {
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, map);
+            copy.name = source.name + "(Clone)";
             foreach (var pair in map.ToList())
                 if (pair.Key is Component from && !(from is Transform))
                     CopyFields(from, (Component)pair.Value, map);

@@ -40,9 +40,9 @@ public class DecorTests
         Clear();
         Unit horsey = Put("Horsey", 2, 0);
         Player.Wait(0.1f);
-        Assert.Single(EngineLoop.Objects, g => g.name == "SpawnEffect" && g.activeInHierarchy);
+        Assert.Single(EngineLoop.Objects, g => g.name == "SpawnEffect(Clone)" && g.activeInHierarchy);
         Player.Wait(0.6f);
-        Assert.DoesNotContain(EngineLoop.Objects, g => g.name == "SpawnEffect" && g.activeInHierarchy);
+        Assert.DoesNotContain(EngineLoop.Objects, g => g.name == "SpawnEffect(Clone)" && g.activeInHierarchy);
         Quaternion clock = gc.Clock.transform.rotation;
         Player.Click(2, 0);
         Player.Wait(Player.Step);

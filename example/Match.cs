@@ -208,7 +208,7 @@ class Match
             Skill<EatSnacks>("Eat Snacks", 3, "Eats the chips and sodas on my row."));
         rook.GetComponent<Rook>().movementRange = 3;
         Slide(rook.myChessPiece);
-        var bishop = Piece<Bishop>("Bishop", "Bishop", "Slides up and diagonally.",
+        var bishop = Piece<Bishop>("Bishop", "Bishop", "Slides diagonally.",
             Skill<SingAlong>("Sing Along", 3, "Sing on the dance floor, better when everyone is on it.", s => { s.coolPoints = 3; s.coolPointsAllInMusic = 8; s.requiresMusic = true; }),
             Skill<SpawnPizza>("Spawn Pizza", 5, "Drops a pizza next to me."));
         bishop.GetComponent<Bishop>().movementRange = 3;

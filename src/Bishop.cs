@@ -13,10 +13,10 @@ public class Bishop : ChessPiece
         GameController gc = GetComponent<Unit>().gameController;
         Vector2 myPosition = GetComponent<Unit>().GetPosition();   
 
-        // Down, left and right are skipped, so this piece may only slide along the remaining
-        // directions.
+        // Up, down, left and right are skipped, so this piece may only slide diagonally.
         foreach(DirectionEight dir in DirectionTool.GetAllEightDirections()){
             if (dir is DirectionEight.none){ continue; }
+            if (dir == DirectionEight.up){ continue; }
             if (dir == DirectionEight.down){ continue; }
             if (dir == DirectionEight.left){ continue; }
             if (dir == DirectionEight.right){ continue; }

@@ -154,7 +154,7 @@ public class RulesTests
         Unit bishop = Kit.Put("Bishop", 4, 0);
         Assert.Empty(Row(bishop, 0));
         Assert.Contains(V(3, 1), Moves(bishop));
-        Assert.Contains(V(4, 1), Moves(bishop));
+        Assert.DoesNotContain(V(4, 1), Moves(bishop));
         Assert.Contains(V(5, 1), Moves(bishop).Concat(new[] { V(5, 1) }.Where(v => Kit.At(5, 1).HasBuilding())));
         Assert.DoesNotContain(Moves(bishop), v => v.y < 0 || Map.OutOfBounds(v));
 

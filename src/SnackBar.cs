@@ -4,8 +4,8 @@ using UnityEngine;
 public class SnackBar : Building
 {
     /// <summary>
-    /// Spawns chips on a random completely empty tile in column 0, rows 0 to 5. The exclusive upper
-    /// bound never picks the last free tile, and with no free tile nothing is spawned.
+    /// Spawns chips on a random completely empty tile in column 0, rows 0 to 5; with no free tile
+    /// nothing is spawned.
     /// </summary>
     public override void BuildingActions()
     {
@@ -25,6 +25,6 @@ public class SnackBar : Building
         }
 
         if (freeTiles.Count == 0) { return; }
-        gameController.SpawnWorldObject("chips", freeTiles[Random.Range(0, freeTiles.Count - 1)]);
+        gameController.SpawnWorldObject("chips", freeTiles[Random.Range(0, freeTiles.Count)]);
     }
 }

@@ -329,6 +329,15 @@ public class MatchTests
     {
         var gc = Match();
         Clear();
+        var free = Enumerable.Range(0, 6).Where(y => At(0, y).IsCompletelyEmpty()).ToList();
+        foreach (int y in free.Take(free.Count - 2)) Drop("soda", 0, y);
+        for (int i = 0; i < 20 && !At(0, free.Last()).HasResource(); i++)
+        {
+            At(0, free[free.Count - 2]).GetResource()?.GetComponent<Resource>().RemoveResource();
+            gc.theSnackBar.GetComponent<SnackBar>().BuildingActions();
+        }
+        Assert.True(At(0, free.Last()).HasResource());
+        Clear();
         int Column(int x, string name) => Enumerable.Range(0, 6).Count(y => At(x, y).GetResource()?.name == name);
         void Staff(WorldObject station)
         {

@@ -111,7 +111,7 @@ public class SoundManager : MonoBehaviour
         List<int> indexesReadyForDeletion = new List<int>();
         for (int i = 0; i < audios.Count; i++)
         {
-            if (audios[i].isPlaying)
+            if (!audios[i].isPlaying)
             {
                 indexesReadyForDeletion.Add(i);
             }

@@ -139,6 +139,10 @@ public class MatchTests
         Assert.Equal(2, gc.turnCount);
         Player.Wait(0.2f);
         Assert.Contains(AudioSource.played, c => c.name == "cancel");
+        AudioSource cancel = gc.soundManager.audios.Last(a => a.clip.name == "cancel");
+        cancel.Stop();
+        Player.Wait(Player.Step);
+        Assert.DoesNotContain(cancel, gc.soundManager.audios);
         NoErrors();
     }
 

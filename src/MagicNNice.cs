@@ -2,7 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// Song that lowers the snack spawner's rate value while active and adjusts it again on exit.
+/// Song that lowers the snack spawner's rate value while active and restores it on exit.
 /// </summary>
 public class MagicNNice : SongBehavior
 {
@@ -28,7 +28,7 @@ public class MagicNNice : SongBehavior
     public override void ExitActions()
     {
         GameController gameController = GameObject.FindObjectOfType<GameController>();
-        // Exit subtracts from the current rate rather than restoring unmodifiedRate.
-        gameController.resourceSpawner.rate -= snackRateIncrease;
+        // Exit restores the unmodified rate.
+        gameController.resourceSpawner.rate = gameController.resourceSpawner.unmodifiedRate;
     }
 }

@@ -210,6 +210,9 @@ public class ScreensTests
         Assert.Equal(new[] { SongType.MagicNNice, SongType.GhoulishAppearance, SongType.AllNightWormBoy }, Gc.songManager.currentPlaylist.Select(s => s.songType));
         Assert.Equal(new[] { 15, 20, 30 }, Gc.songLengths);
         Assert.Equal("song Magic 'n' Nice", Gc.soundManager.theMusic.clip.name);
+        for (int turn = 0; turn < 15; turn++) Player.Key(KeyCode.Space);
+        Assert.Equal(SongType.GhoulishAppearance, Gc.currentSong.songType);
+        Assert.Equal(Gc.resourceSpawner.unmodifiedRate, Gc.resourceSpawner.rate);
         NoErrors();
     }
 }

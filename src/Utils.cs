@@ -21,7 +21,7 @@ public static class Utils
         return Enum.GetValues(typeof(T)).Cast<T>().ToList();
     }
     /// <summary>
-    /// Up and left sort descending so the unit furthest in the move direction comes first; an
+    /// Up and right sort descending so the unit furthest in the move direction comes first; an
     /// unknown direction returns an empty list.
     /// </summary>
     public static List<Vector2> SortListByDirection(List<Vector2> unsortedList, Direction d)
@@ -33,13 +33,13 @@ public static class Utils
                 sortedList = unsortedList.OrderByDescending(v => v.y).ToList();
                 break;
             case Direction.right:
-                sortedList = unsortedList.OrderBy(v => v.x).ToList();
+                sortedList = unsortedList.OrderByDescending(v => v.x).ToList();
                 break;
             case Direction.down:
                 sortedList = unsortedList.OrderBy(v => v.y).ToList();
                 break;
             case Direction.left:
-                sortedList = unsortedList.OrderByDescending(v => v.x).ToList();
+                sortedList = unsortedList.OrderBy(v => v.x).ToList();
                 break;
             default:
                 break;
@@ -55,13 +55,13 @@ public static class Utils
                 sortedList = unsortedList.OrderByDescending(v => v.GetPosition().y).ToList();
                 break;
             case Direction.right:
-                sortedList = unsortedList.OrderBy(v => v.GetPosition().x).ToList();
+                sortedList = unsortedList.OrderByDescending(v => v.GetPosition().x).ToList();
                 break;
             case Direction.down:
                 sortedList = unsortedList.OrderBy(v => v.GetPosition().y).ToList();
                 break;
             case Direction.left:
-                sortedList = unsortedList.OrderByDescending(v => v.GetPosition().x).ToList();
+                sortedList = unsortedList.OrderBy(v => v.GetPosition().x).ToList();
                 break;
             default:
                 break;

@@ -93,6 +93,9 @@ public class RulesTests
         Assert.Equal(5, DirectionTool.GetAdjacentPositions(new Vector2(0, 3), true).Count);
         Assert.Equal(new[] { new Vector2(5, 4), new Vector2(4, 5) }, DirectionTool.GetAdjacentPositions(new Vector2(5, 5), false));
         Assert.Equal(3, DirectionTool.GetAdjacentPositions(new Vector2(5, 5), true).Count);
+        var row = new[] { new Vector2(1, 0), new Vector2(4, 0), new Vector2(2, 0) }.ToList();
+        Assert.Equal(new[] { new Vector2(4, 0), new Vector2(2, 0), new Vector2(1, 0) }, Utils.SortListByDirection(row, Direction.right));
+        Assert.Equal(new[] { new Vector2(1, 0), new Vector2(2, 0), new Vector2(4, 0) }, Utils.SortListByDirection(row, Direction.left));
 
         Assert.Equal(DirectionEight.upRight, DirectionTool.FindDirectionFromVectorToVector(new Vector2(0, 0), new Vector2(3, 3)));
         Assert.Equal(DirectionEight.leftDown, DirectionTool.FindDirectionFromVectorToVector(new Vector2(5, 5), new Vector2(0, 0)));
@@ -152,6 +155,8 @@ public class RulesTests
         Assert.Equal(new[] { V(1, 0) }, Row(rook, 0));
 
         Unit bishop = Kit.Put("Bishop", 4, 0);
+        Assert.Equal(new[] { bishop, blocker, rook }, Utils.SortActorsByDirection(new[] { rook, bishop, blocker }.ToList(), Direction.right));
+        Assert.Equal(new[] { rook, blocker, bishop }, Utils.SortActorsByDirection(new[] { rook, bishop, blocker }.ToList(), Direction.left));
         Assert.Empty(Row(bishop, 0));
         Assert.Contains(V(3, 1), Moves(bishop));
         Assert.DoesNotContain(V(4, 1), Moves(bishop));

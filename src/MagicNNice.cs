@@ -12,9 +12,9 @@ public class MagicNNice : SongBehavior
     public override void MyActions()
     {
         GameController gameController = GameObject.FindObjectOfType<GameController>();
-        // Both this and the powered-up action set the rate from unmodifiedRate minus the powered
-        // amount, so they set the same value and repeated calls do not stack.
-        gameController.resourceSpawner.rate = gameController.resourceSpawner.unmodifiedRate - snackRateIncreasePowered;
+        // Both this and the powered-up action set the rate from unmodifiedRate, so repeated calls
+        // do not stack.
+        gameController.resourceSpawner.rate = gameController.resourceSpawner.unmodifiedRate - snackRateIncrease;
         gameController.ui.PlayTextEvent("SNACK RATE INCREASED", new Vector2(2f, 5f));
     }
 

@@ -89,8 +89,7 @@ public class RandomResourceSpawner : MonoBehaviour
         {
             return new Vector2(-1, -1);
         }
-        // The upper bound is exclusive, so the last tile in the list is never chosen.
-        Vector2 r = w[Random.Range(0, w.Count - 1)];
+        Vector2 r = w[Random.Range(0, w.Count)];
         return r;
     }
 

@@ -53,9 +53,9 @@ public class RandomResourceSpawner : MonoBehaviour
     public void SpawnRandomResource()
     {
         // Random.Range with ints excludes the upper bound, so with soda 50 and chips 50 the roll
-        // is 1 to 99 and soda wins on 1 to 49.
+        // is 0 to 99 and soda wins on 0 to 49.
         int total = sodaPercent + chipsPercent;
-        int random = Random.Range(1, total);
+        int random = Random.Range(0, total);
 
         if (random < sodaPercent)
         {

@@ -70,8 +70,7 @@ public class MatchEndScreen : MonoBehaviour
         }
 
         foreach (GameObject star in stars) {
-            // rotation.z is a quaternion component, not an angle in degrees.
-            star.transform.DORotate(new Vector3(0, 0, star.transform.rotation.z + offset), 0.4f);
+            star.transform.DORotate(new Vector3(0, 0, star.transform.eulerAngles.z + offset), 0.4f);
         }
     }
 }

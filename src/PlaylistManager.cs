@@ -17,12 +17,19 @@ public class PlaylistManager : MonoBehaviour
     public GameObject readyToGoText;
 
     /// <summary>
-    /// Selectors are rebuilt on every open, one per slot, with slot i showing song i; allGameSongs
-    /// must hold at least as many songs as there are slots.
+    /// Selectors are rebuilt on every open, one per slot, with slot i showing song i, and the
+    /// previous ones are destroyed; allGameSongs must hold at least as many songs as there are slots.
     /// </summary>
     public void Open()
     {
         gameObject.SetActive(true);
+        if (songSelectors != null)
+        {
+            foreach (SongSelector old in songSelectors)
+            {
+                Destroy(old.gameObject);
+            }
+        }
         songSelectors = new List<SongSelector>();
 
         for(int i = 0; i < slots.Length; i++)

@@ -60,9 +60,10 @@ public class SongSelector : MonoBehaviour
 	void PlayLockedEffect()
 	{
 		// Keeps the text's RGB and tweens only alpha to 0 over 1.5 s, alongside a 0.5 s scale
-		// shake.
+		// shake, then the normal colour comes back. A fade still running ends first.
+		LOCKEDTEXT.GetComponent<TextMeshProUGUI>().DOKill(true);
 		Color normalColor = LOCKEDTEXT.GetComponent<TextMeshProUGUI>().color;
-		LOCKEDTEXT.GetComponent<TextMeshProUGUI>().DOColor(new Color(normalColor.r, normalColor.g, normalColor.b, 0), 1.5f);
+		LOCKEDTEXT.GetComponent<TextMeshProUGUI>().DOColor(new Color(normalColor.r, normalColor.g, normalColor.b, 0), 1.5f).OnComplete(() => LOCKEDTEXT.GetComponent<TextMeshProUGUI>().color = normalColor);
 		LOCKEDTEXT.transform.DOShakeScale(0.5f, 1, 5, 60, true);
 	}
 	public void SetCheck(bool on)

@@ -252,6 +252,21 @@ namespace DG.Tweening
         public static Tweener DOColor(this Graphic g, Color endValue, float duration)
             => DOTween.To(g, duration, () => { Color from = g.color; return k => g.color = Color.Mix(from, endValue, k); });
 
+        // Stops the object's tweens; with complete, each first jumps to its end and calls back.
+        public static void DOKill(this Component c, bool complete = false)
+        {
+            foreach (Tween t in DOTween.running.Where(t => ReferenceEquals(t.target, c)).ToList())
+            {
+                if (complete && t.loops > 0)
+                {
+                    if (!t.playedOnce) t.Startup();
+                    t.Goto(t.duration * t.loops);
+                }
+                t.active = false;
+                DOTween.running.Remove(t);
+            }
+        }
+
         public static Tweener DOOrthoSize(this Camera c, float endValue, float duration)
             => DOTween.To(c, duration, () => { float from = c.orthographicSize; return k => c.orthographicSize = from * (1 - k) + endValue * k; });
     }

@@ -236,12 +236,12 @@ public class Tile : WorldObject
         // The 1 s scale punch spans the 0.5 s colour tween plus the 0.5 s GlowOut chained after
         // it.
         happyGlow.gameObject.transform.DOPunchScale(new Vector3(1.5f, 1.5f, 1f), 1f, 5, 0.2f);
-        Color c = new Color(255f, 191f, 234f, 0f);
+        Color c = new Color(1f, 191f / 255f, 234f / 255f, 1f);
         happyGlow.DOColor(c, 0.5f).OnComplete(new TweenCallback(GlowOut)).SetEase(Ease.Linear);
     }
     public void GlowOut()
     {
-        Color c = new Color(255f, 191f, 234f, 0f);
+        Color c = new Color(1f, 191f / 255f, 234f / 255f, 0f);
         happyGlow.DOColor(c, 0.5f);
     }
 

@@ -33,12 +33,13 @@ public class SoundManager : MonoBehaviour
         audios = new List<AudioSource>();
     }
     /// <summary>
-    /// Does nothing while sound is disabled in data. Otherwise each call instantiates its own
-    /// AudioSource child, so overlapping effects don't cut each other off.
+    /// Does nothing while sound is disabled in data, or when the same clip played under 0.3 s ago
+    /// and canDouble is false. Otherwise each call instantiates its own AudioSource child, so
+    /// overlapping effects don't cut each other off.
     /// </summary>
     public void PlaySound(AudioClip clip, float volume = .75f, bool canDouble = false)
     {
-        if (!data.GetSoundEnabled())
+        if (!data.GetSoundEnabled() || ShouldAvoidDoubleClip(clip, canDouble))
         {
             return;
         }
@@ -86,7 +87,7 @@ public class SoundManager : MonoBehaviour
     {
         if (canDouble)
         {
-            return true;
+            return false;
         }
         else
         {

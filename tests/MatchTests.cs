@@ -93,7 +93,7 @@ public class MatchTests
         Drop("chips", 4, 1);
         var knight = new[] { (1, 2), (2, 1), (2, -1), (1, -2), (-1, -2), (-2, -1), (-2, 1), (-1, 2) }.Select(m => new Vector2(2 + m.Item1, m.Item2))
             .Where(p => !Map.OutOfBounds(p) && !gc.map.GetTile(p).HasBuilding()).OrderBy(v => v.x).ThenBy(v => v.y);
-        Put("Rook", 0, 0).gameObject.name = "Rook";
+        Put("Rook", 0, 0);
         Player.Wait(Player.Step);
         Player.Click(2, 0);
         Player.Wait(Player.Step);

@@ -255,7 +255,7 @@ namespace DG.Tweening
         // Stops the object's tweens; with complete, each first jumps to its end and calls back.
         public static void DOKill(this Component c, bool complete = false)
         {
-            foreach (Tween t in DOTween.running.Where(t => ReferenceEquals(t.target, c)).ToList())
+            foreach (Tween t in DOTween.running.Where(x => ReferenceEquals(x.target, c)).ToList())
             {
                 if (complete && t.loops > 0)
                 {

@@ -35,15 +35,15 @@ public class TutorialController : MonoBehaviour
             Tile tile;
 
             // Dimension 0 of newGrid is walked as x and dimension 1 as y.
-            Tile[,] x = gameController.map.newGrid;
+            Tile[,] grid = gameController.map.newGrid;
 
-            int xLen = (x).GetLength(0);
-            int yLen = (x).GetLength(1);
-            for (int z = 0; z < xLen; z++)
+            int xLen = grid.GetLength(0);
+            int yLen = grid.GetLength(1);
+            for (int x = 0; x < xLen; x++)
             {
-                for (int o = 0; o < yLen; o++)
+                for (int y = 0; y < yLen; y++)
                 {
-                    tile = (x[z, o]);
+                    tile = grid[x, y];
                     // Step 1 highlights every tile holding chips or soda.
                     if (tile.HasChipsOrSoda())
                     {
@@ -68,15 +68,15 @@ public class TutorialController : MonoBehaviour
         {
             Tile tile;
 
-            Tile[,] x = gameController.map.newGrid;
+            Tile[,] grid = gameController.map.newGrid;
 
-            int xLen = (x).GetLength(0);
-            int yLen = (x).GetLength(1);
-            for (int z = 0; z < xLen; z++)
+            int xLen = grid.GetLength(0);
+            int yLen = grid.GetLength(1);
+            for (int x = 0; x < xLen; x++)
             {
-                for (int o = 0; o < yLen; o++)
+                for (int y = 0; y < yLen; y++)
                 {
-                    tile = (x[z, o]);
+                    tile = grid[x, y];
                     // Checks HasUnit first, so GetUnit is never called on an empty tile.
                     if (tile.HasUnit() && tile.GetUnit().GetComponent<Pawn>())
                     {
@@ -90,15 +90,15 @@ public class TutorialController : MonoBehaviour
         {
             Tile tile;
 
-            Tile[,] x = gameController.map.newGrid;
+            Tile[,] grid = gameController.map.newGrid;
 
-            int xLen = (x).GetLength(0);
-            int yLen = (x).GetLength(1);
-            for (int z = 0; z < xLen; z++)
+            int xLen = grid.GetLength(0);
+            int yLen = grid.GetLength(1);
+            for (int x = 0; x < xLen; x++)
             {
-                for (int o = 0; o < yLen; o++)
+                for (int y = 0; y < yLen; y++)
                 {
-                    tile = (x[z, o]);
+                    tile = grid[x, y];
                     // Matches on the tile's own position rather than the array index, so it
                     // follows GetPosition's coordinates.
                     if (tile.GetPosition().y == 5)
@@ -113,15 +113,15 @@ public class TutorialController : MonoBehaviour
         {
             Tile tile;
 
-            Tile[,] x = gameController.map.newGrid;
+            Tile[,] grid = gameController.map.newGrid;
 
-            int xLen = (x).GetLength(0);
-            int yLen = (x).GetLength(1);
-            for (int z = 0; z < xLen; z++)
+            int xLen = grid.GetLength(0);
+            int yLen = grid.GetLength(1);
+            for (int x = 0; x < xLen; x++)
             {
-                for (int o = 0; o < yLen; o++)
+                for (int y = 0; y < yLen; y++)
                 {
-                    tile = (x[z, o]);
+                    tile = grid[x, y];
                     // Highlights every tile with any building, not only the promotion one.
                     if (tile.HasBuilding())
                     {

@@ -443,13 +443,13 @@ public class GameController : MonoBehaviour {
         }
 
         // Turns remaining. The countdown starts when 3 are left and then shows 3, 2, 1, 0.
-        int clockThing = totalLength - turnCount;
-        if (clockThing == 3) {
+        int turnsLeft = totalLength - turnCount;
+        if (turnsLeft == 3) {
             ui.StartCountdown();
         }
 
-        if (clockThing <= 3) {
-            ui.UpdateCountdown(clockThing);
+        if (turnsLeft <= 3) {
+            ui.UpdateCountdown(turnsLeft);
         }
     }
 
@@ -633,20 +633,20 @@ public class GameController : MonoBehaviour {
         choosePieceScreen.Init(pawn);
     }
 
-    public void UpgradePawn(Unit pawn, GameObject newUnitPrefab, bool queen = false, bool squeen = false) {
+    public void UpgradePawn(Unit pawn, GameObject newUnitPrefab, bool queen = false, bool dancingQueen = false) {
         Vector2 position = pawn.GetPosition();
         // The pawn is removed before its replacement spawns, so the tile is free for the new
-        // piece. squeen takes priority over queen.
+        // piece. dancingQueen takes priority over queen.
         pawn.KillMe();
-        if (squeen) {
-            GameObject x = SpawnWorldObject("dancingQueen", position);
-            x.GetComponent<Unit>().PickUpThing();
+        if (dancingQueen) {
+            GameObject newUnit = SpawnWorldObject("dancingQueen", position);
+            newUnit.GetComponent<Unit>().PickUpThing();
         } else if (queen) {
-            GameObject x = SpawnWorldObject("queen", position);
-            x.GetComponent<Unit>().PickUpThing();
+            GameObject newUnit = SpawnWorldObject("queen", position);
+            newUnit.GetComponent<Unit>().PickUpThing();
         } else {
-            GameObject x = SpawnWorldObject(newUnitPrefab.name, position);
-            x.GetComponent<Unit>().PickUpThing();
+            GameObject newUnit = SpawnWorldObject(newUnitPrefab.name, position);
+            newUnit.GetComponent<Unit>().PickUpThing();
         }
         
         soundManager.PlaySound(soundManager.something, .75f);

@@ -46,17 +46,17 @@ public class OvermapController : MonoBehaviour
         // After the last stage there is no next node to unlock or move to.
         if(data.Check_JUSTCOMPLETEDMISSION() && lastClickedNode.stageNumber + 1 < nodes.Count)
         {
-            int newMissioNumber = lastClickedNode.stageNumber + 1;
-            data.SetMissionUnlocked(newMissioNumber);
-            nodes[newMissioNumber].Unlock();
-            OvermapNode nextNodeObject = nodes[newMissioNumber];
+            int newMissionNumber = lastClickedNode.stageNumber + 1;
+            data.SetMissionUnlocked(newMissionNumber);
+            nodes[newMissionNumber].Unlock();
+            OvermapNode nextNodeObject = nodes[newMissionNumber];
 
             Sequence seq = DOTween.Sequence();
             seq.AppendInterval(1);
             // The knight moves after a one-second delay, but lastClickedNode and the panel switch
             // immediately.
             seq.AppendCallback(() => MoveKnight(nextNodeObject.transform.position));
-            lastClickedNode = nodes[newMissioNumber];
+            lastClickedNode = nodes[newMissionNumber];
             NodeClicked(lastClickedNode, false, false);
             BounceStars();
         }

@@ -56,23 +56,23 @@ public class Pawn : ChessPiece
         List<Vector2> movesToReturn = new List<Vector2>();
 
         Unit thisUnit = GetComponent<Unit>();
-        Vector2 attachingCoord1 = DirectionTool.TranslatePosition(thisUnit.GetPosition(), DirectionEight.leftUp, 1);
-        Vector2 attachingCoord2 = DirectionTool.TranslatePosition(thisUnit.GetPosition(), DirectionEight.upRight, 1);
+        Vector2 leftUpCoord = DirectionTool.TranslatePosition(thisUnit.GetPosition(), DirectionEight.leftUp, 1);
+        Vector2 upRightCoord = DirectionTool.TranslatePosition(thisUnit.GetPosition(), DirectionEight.upRight, 1);
         
-        if (!Map.OutOfBounds(attachingCoord1))
+        if (!Map.OutOfBounds(leftUpCoord))
         {
-            bool resourceNearby = GetComponent<Unit>().gameController.map.GetTile(attachingCoord1).HasResource();
-            if (CanMoveTo(attachingCoord1) && resourceNearby)
+            bool resourceNearby = GetComponent<Unit>().gameController.map.GetTile(leftUpCoord).HasResource();
+            if (CanMoveTo(leftUpCoord) && resourceNearby)
             {
                 // Moves are returned as offsets, not board positions.
                 movesToReturn.Add(new Vector2(-1, 1));
             }
         }
 
-        if (!Map.OutOfBounds(attachingCoord2))
+        if (!Map.OutOfBounds(upRightCoord))
         {
-            bool resourceNearby = GetComponent<Unit>().gameController.map.GetTile(attachingCoord2).HasResource();
-            if (CanMoveTo(attachingCoord2) && resourceNearby)
+            bool resourceNearby = GetComponent<Unit>().gameController.map.GetTile(upRightCoord).HasResource();
+            if (CanMoveTo(upRightCoord) && resourceNearby)
             {
                 movesToReturn.Add(new Vector2(1, 1));
             }

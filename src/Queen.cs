@@ -36,8 +36,8 @@ public class Queen : ChessPiece
         List<Vector2> allMoves = new List<Vector2>();
         GameController gameController = GetComponent<Unit>().gameController;
         Vector2 unitPosition = GetComponent<Unit>().GetPosition();
-        List<DirectionEight> h = DirectionTool.GetAllEightDirections();
-        foreach (DirectionEight d in h)
+        List<DirectionEight> directions = DirectionTool.GetAllEightDirections();
+        foreach (DirectionEight d in directions)
         {
             for (int space = 1; space < 7; space++)
             {

@@ -84,13 +84,12 @@ public class RandomResourceSpawner : MonoBehaviour
 
     public Vector2 GetRandomFreeLocation()
     {
-        List<Vector2> w = map.GetAllUnoccupiedTiles();
-        if (w.Count == 0)
+        List<Vector2> freeTiles = map.GetAllUnoccupiedTiles();
+        if (freeTiles.Count == 0)
         {
             return new Vector2(-1, -1);
         }
-        Vector2 r = w[Random.Range(0, w.Count)];
-        return r;
+        return freeTiles[Random.Range(0, freeTiles.Count)];
     }
 
 }

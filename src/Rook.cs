@@ -14,8 +14,8 @@ public class Rook : ChessPiece
         List<Vector2> allMoves = new List<Vector2>();
         GameController gameController = GetComponent<Unit>().gameController;
         Vector2 unitPosition = GetComponent<Unit>().GetPosition();
-        List<Direction> h = DirectionTool.GetAllDirections();
-        foreach (Direction d in h)
+        List<Direction> directions = DirectionTool.GetAllDirections();
+        foreach (Direction d in directions)
         {
             for (int space = 1; space < movementRange + 1; space++)
             {

@@ -105,8 +105,8 @@ public class Unit : WorldObject
                     break;
                 case PassiveSkill.SkillType.coolShirt:
                     //+1 happiness per turn
-                    var s2 = 1;
-                    gameController.GainHappiness(s2, GetPosition(), crit: false);
+                    var shirtStacks = 1;
+                    gameController.GainHappiness(shirtStacks, GetPosition(), crit: false);
                     break;
                 case PassiveSkill.SkillType.coolRunningShoes:
                     break;

@@ -125,8 +125,8 @@ public class UnitFactory : MonoBehaviour
     {
         foreach(var p in passiveSkillPrefabs)
         {
-            var pics = p.GetComponent<PassiveSkill>();
-            if(pics.skillType == t)
+            var passive = p.GetComponent<PassiveSkill>();
+            if(passive.skillType == t)
             {
                 return (Instantiate(p));
             }

@@ -11,9 +11,9 @@ public static class Utils
     /// </summary>
     public static float GetRandomRange(float original, float plusOrMinusRangePercentage)
     {
-        float fiftyPercent = original * plusOrMinusRangePercentage;
-        float newMax = original + fiftyPercent;
-        float newMin = original - fiftyPercent;
+        float range = original * plusOrMinusRangePercentage;
+        float newMax = original + range;
+        float newMin = original - range;
         return UnityEngine.Random.Range(newMin, newMax);
     }
     public static List<T> GetListFromEnum<T>()

@@ -89,7 +89,7 @@ public class ComicController : MonoBehaviour
         Color temp = mainText.color;
         mainText.text = quotes[currentScreen];
         mainText.color = new Color(temp.r, temp.g, temp.b, 0);
-        mainText.DOColor(new Color(temp.r, temp.g, temp.b, 1), swipeTime/1f);
+        mainText.DOColor(new Color(temp.r, temp.g, temp.b, 1), swipeTime);
     }
 
     public void Tap()

@@ -68,7 +68,6 @@ public class DataManager : MonoBehaviour
     {
         if (PlayerPrefs.HasKey(SOUNDENABLED))
         {
-            int i = PlayerPrefs.GetInt(SOUNDENABLED);
             return PlayerPrefs.GetInt(SOUNDENABLED) == 1;
         }    
             

@@ -458,7 +458,7 @@ public class GameController : MonoBehaviour {
         Debug.Log(total);
         // The overlay alpha is the fraction of the match already played. For example, turn 15 of
         // 30 gives 0.5, and at 1 or more the match ends.
-        float val = (float) turnCount / (float)total;
+        float val = (float)turnCount / total;
         if (val >= 1) {
             CompleteMatch();
         } else {

@@ -9,7 +9,7 @@ public class Horsey : ChessPiece
         if (animated) {
             gameObject.GetComponent<Unit>().AnimateToPosition(newPos);
         } else {
-            transform.position = (Vector3) newPos;
+            transform.position = newPos;
         }
     }
 }

@@ -81,11 +81,9 @@ public class KaraokeMachine : Building
    public string GetDescription() {
        GameController gameController = FindObjectOfType<GameController>();
        if (active) {
-           string workedMsg = gameController.currentSong.clickOnKaraokeWorked;
-           return workedMsg;
+           return gameController.currentSong.clickOnKaraokeWorked;
        } else {
-           string clickMsg = gameController.currentSong.clickOnKaraoke;
-           return clickMsg;
+           return gameController.currentSong.clickOnKaraoke;
        }
 
    }

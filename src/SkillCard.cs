@@ -98,7 +98,6 @@ public class SkillCard : MonoBehaviour
 
     void Bounce()
     {
-        Vector2 clockLocation = gameObject.GetComponentInParent<RectTransform>().position;
         // One 100 unit hop lasting 0.7 seconds, then restores the enabled colour.
         gameObject.transform.DOLocalJump(gameObject.transform.localPosition, 100, 1, 0.7f).OnComplete(SetEnabled);
     }

@@ -11,7 +11,6 @@ public class SnackBar : Building
     {
         int x = 0;
 
-        WorldObject myWorldObject = GetComponent<WorldObject>();
         GameController gameController = FindObjectOfType<GameController>();
 
         List<Vector2> freeTiles = new List<Vector2>();

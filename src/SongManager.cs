@@ -29,7 +29,7 @@ public class SongManager : MonoBehaviour
             {
                 if (toLoad[i] == s.songType)
                 {
-                    GameObject newS = (GameObject)Instantiate(s.gameObject);
+                    GameObject newS = Instantiate(s.gameObject);
                     currentPlaylist.Add(newS.GetComponent<Song>());
                     
                     float myTime = newS.GetComponent<Song>().GetLength();

@@ -37,7 +37,6 @@ public class TellAJoke : Skill
 		//just a long sequence of callbacks
 		//pause the game once we start the gag.
 		gameController.Pause();
-		List<Vector2> places = gameController.map.FilterOutOccupiedPositions(DirectionTool.GetAdjacentPositions(owner.GetPosition(), false), true);
 		Sequence seq = DOTween.Sequence();
 		SayStuff();
 		// One step per column, 0.2 s apart. UnPause is appended last, so the game stays paused for

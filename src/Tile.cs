@@ -237,7 +237,7 @@ public class Tile : WorldObject
         // it.
         happyGlow.gameObject.transform.DOPunchScale(new Vector3(1.5f, 1.5f, 1f), 1f, 5, 0.2f);
         Color c = new Color(1f, 191f / 255f, 234f / 255f, 1f);
-        happyGlow.DOColor(c, 0.5f).OnComplete(new TweenCallback(GlowOut)).SetEase(Ease.Linear);
+        happyGlow.DOColor(c, 0.5f).OnComplete(GlowOut).SetEase(Ease.Linear);
     }
     public void GlowOut()
     {

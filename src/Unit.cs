@@ -127,7 +127,7 @@ public class Unit : WorldObject
         {
             Destroy(passiveSkills[0]);
         }
-        passiveSkills[0] = (Instantiate(i).GetComponent<PassiveSkill>());
+        passiveSkills[0] = Instantiate(i).GetComponent<PassiveSkill>();
         gameController.ui.ShowPassiveSkills(this);
         StartItemSpriteAnimation(i);
     }

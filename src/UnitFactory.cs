@@ -128,7 +128,7 @@ public class UnitFactory : MonoBehaviour
             var passive = p.GetComponent<PassiveSkill>();
             if(passive.skillType == t)
             {
-                return (Instantiate(p));
+                return Instantiate(p);
             }
         }
         Debug.LogError("Can't find item type " + t);

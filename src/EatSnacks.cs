@@ -12,7 +12,7 @@ public class EatSnacks : Skill
         // Figures out whether snacks are on this row...
         int snacksOnRow = 0;
         // Scans columns 0–5 of the owner's current y.
-        for (int i = 0; i < 6; i++)  // 6 is "map length" for width
+        for (int i = 0; i < Map.gridSize; i++)
         {
             Vector2 p = new Vector2(i, owner.GetPosition().y);
             if (gameController.map.GetTile(p).HasChipsOrSoda())
@@ -29,7 +29,7 @@ public class EatSnacks : Skill
 
         // The row is rescanned here rather than trusting OtherConditionsMet.
         List<Vector2> positionsWithSnacks = new List<Vector2>();
-        for (int i = 0; i < 6; i++)  // 6 is "map length" for width
+        for (int i = 0; i < Map.gridSize; i++)
         {
             Vector2 p = new Vector2(i, owner.GetPosition().y);
             if (gameController.map.GetTile(p).HasChipsOrSoda())

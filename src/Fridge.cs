@@ -13,7 +13,7 @@ public class Fridge : Building
         List<Vector2> validTiles = new List<Vector2>();
 
         // Scans rows 0–5 of column x = 5, the value of i.
-        for (int j = 0; j < 6; j++)
+        for (int j = 0; j < Map.gridSize; j++)
         {
             Vector2 p = new Vector2(i, j);
             Tile t = gameController.map.GetTile(p);

@@ -14,7 +14,7 @@ public class SnackBar : Building
         GameController gameController = FindObjectOfType<GameController>();
 
         List<Vector2> freeTiles = new List<Vector2>();
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < Map.gridSize; i++)
         {
             Vector2 tilePosition = new Vector2(x, i);
             if (gameController.map.GetTile(tilePosition).IsCompletelyEmpty() == true)

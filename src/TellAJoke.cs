@@ -16,7 +16,7 @@ public class TellAJoke : Skill
 		int counter = 0;
 		// Scans x from 0 to 5, so the row is treated as six tiles wide and GetTile must return a
 		// tile for each.
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < Map.gridSize; i++)
         {
 			Vector2 pointer = new Vector2(i, owner.GetPosition().y);
 			if (gameController.map.GetTile(pointer).HasUnit() && gameController.map.GetTile(pointer).GetUnit() != owner && !gameController.map.GetTile(pointer).HasKaraokeMachine())
@@ -41,7 +41,7 @@ public class TellAJoke : Skill
 		SayStuff();
 		// One step per column, 0.2 s apart. UnPause is appended last, so the game stays paused for
 		// about 1.2 s until all six steps finish.
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < Map.gridSize; i++)
         {
 			// A fresh local each iteration, so every lambda captures its own column.
 			Vector2 pointer = new Vector2(i, owner.GetPosition().y);

@@ -8,7 +8,7 @@ public class ToTheLeft : Skill
 		// Columns are processed from 0 to 5, so pieces further left move first and free space for
 		// their right neighbours. A piece moved from column i lands in i-1, which is already done,
 		// so it moves at most once.
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < Map.gridSize; i++)
 		{
 			foreach (WorldObject obj in gameController.allWorldObjects)
 			{

@@ -6,16 +6,16 @@ public class Fridge : Building
     public override void BuildingActions()
     {
         // First do soda
-        int i = 5;
+        int x = 5;
 
         GameController gameController = FindObjectOfType<GameController>();
 
         List<Vector2> validTiles = new List<Vector2>();
 
-        // Scans rows 0–5 of column x = 5, the value of i.
+        // Scans rows 0–5 of column x = 5.
         for (int j = 0; j < Map.gridSize; j++)
         {
-            Vector2 p = new Vector2(i, j);
+            Vector2 p = new Vector2(x, j);
             Tile t = gameController.map.GetTile(p);
             if (t.IsCompletelyEmpty())
             {

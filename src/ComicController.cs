@@ -109,6 +109,6 @@ public class ComicController : MonoBehaviour
     public void NextScene()
     {
         // Loads by build index, so the scene order in the build settings matters.
-        SceneManager.LoadScene(2);
+        SceneManager.LoadScene((int)SceneNumber.TitleScreen);
     }
 }

@@ -376,7 +376,7 @@ public class GameController : MonoBehaviour {
                 GainHappiness(35, new Vector3(0,0));
             }
             if (Input.GetKeyDown(KeyCode.R)) {
-                SceneManager.LoadScene(4);
+                SceneManager.LoadScene((int)SceneNumber.MapTwo);
             }
             if (Input.GetKeyDown(KeyCode.Space)) {
                 PassTurn();
@@ -665,7 +665,7 @@ public class GameController : MonoBehaviour {
     }
 
     public void PlayAgain() {
-        SceneManager.LoadScene(4);
+        SceneManager.LoadScene((int)SceneNumber.MapTwo);
     }
 
     public void EndMatchReturnToHub() {
@@ -673,7 +673,7 @@ public class GameController : MonoBehaviour {
     }
 
     public void DebugRestart() {
-        SceneManager.LoadScene(4);
+        SceneManager.LoadScene((int)SceneNumber.MapTwo);
     }
 
     /// <summary>
